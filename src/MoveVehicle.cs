@@ -19,6 +19,7 @@ public class MoveVehicle : MonoBehaviour
             if(time >= 2)
             {
                 forward = false;
+                back = true;
             }
         }
         if(back)
