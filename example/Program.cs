@@ -1,5 +1,5 @@
 // The host's part for the game's scripts: loads the scenes through the Unity stand-in and runs one
-// frame after each command read from standard input (see README).
+// frame after each command read from standard input, and more while they load scenes (see README).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -10,10 +10,7 @@ using UnityEngine.UI;
 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 Host.scenes = Scenes.build_order;
 Application.LoadLevel(0);
-do
-    Host.Frame();
-while (Host.load_pending || Application.loadedLevel == 0);
-Host.Frame();
+while (Host.Frame()) { }
 string line;
 while (!Host.quit && (line = Console.ReadLine()) != null)
 {
@@ -25,7 +22,7 @@ while (!Host.quit && (line = Console.ReadLine()) != null)
     {
         Console.WriteLine("cannot run '" + line + "': " + e.Message);
     }
-    Host.Frame();
+    while (Host.Frame()) { }
 }
 
 void Command(string command)

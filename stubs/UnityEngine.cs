@@ -337,7 +337,6 @@ namespace UnityEngine
             public AsyncOperation operation;
         }
 
-        public static bool load_pending => pending >= 0;
         /// <summary>The scene's root objects and the kept ones, in the order they were made.</summary>
         public static IEnumerable<GameObject> roots => objects.Where(o => o.InScene && o.transform.parent is null);
 
@@ -365,7 +364,8 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / frame_time); i > 0; i--)
                 Frame();
         }
-        public static void Frame()
+        /// <summary>Runs one frame; true when a scene was loaded at its end.</summary>
+        public static bool Frame()
         {
             Time.deltaTime = frame_time;
             now += frame_time;
@@ -387,8 +387,10 @@ namespace UnityEngine
                     Advance(routine);
                 }
             }
-            if (pending >= 0)
-                Load(pending);
+            if (pending < 0)
+                return false;
+            Load(pending);
+            return true;
         }
         static bool Runs(Behaviour behaviour)
         {
