@@ -12,7 +12,7 @@ public class FuelHandling : MonoBehaviour
     DistanceCalculation distance_calculation;
     GameManager game_manager;
 
-    void Start()
+    void Awake()
     {
         distance_calculation = GameObject.FindGameObjectWithTag("Player").GetComponent<DistanceCalculation>();
         game_manager = FindObjectOfType<GameManager>();

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public class DOTween { }
+    class DOTween { }
 }
 
 namespace EVP

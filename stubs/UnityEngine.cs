@@ -430,7 +430,10 @@ namespace UnityEngine
             gameObject.destroyed = true;
             gameObject.components.ForEach(component => component.destroyed = true);
         }
-        /// <summary>Awake runs once for each component of an active object in the scene.</summary>
+        /// <summary>
+        /// Awake runs once for each component of an active object in the scene; in a scene being
+        /// loaded, once all its objects are made.
+        /// </summary>
         internal static void Wake(GameObject gameObject)
         {
             if (loading || !gameObject.InScene || !gameObject.activeInHierarchy)
@@ -473,7 +476,8 @@ namespace UnityEngine.UI
     }
 }
 
+// Imported by the scripts and not called: a type keeps the namespace visible to them.
 namespace UnityEngine.SceneManagement
 {
-    public class SceneManager { }
+    class SceneManager { }
 }
