@@ -283,11 +283,9 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying;
-
         public bool Play()
         {
-            return isPlaying = true;
+            return true;
         }
     }
 
