@@ -134,14 +134,14 @@ public class GameManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Every button except Pause and the steering choices resumes play first; Pause and steering
-    /// choices leave the game stopped, so changing controls from the pause dialogue does not
-    /// unpause.
+    /// Every button except Pause, the steering choices, Music, Sound, Rate and Dismiss resumes play
+    /// first; those leave the game stopped, so changing controls or settings from the pause
+    /// dialogue or answering the rating prompt does not unpause.
     /// </summary>
     public void ControlsHandling(string name)
     {
         sound_manager.ButtonPress();
-        if(name != "Pause" && name != "0" && name !="1" && name != "2")
+        if(name != "Pause" && name != "0" && name !="1" && name != "2" && name != "Music" && name != "Sound" && name != "Rate" && name != "Dismiss")
         {
             GameResumeHandling(true);
         }

@@ -15,6 +15,7 @@ public class IndicatorHandling : MonoBehaviour
     SoundManager sound_manager;
     Renderer[] indicator_light = new Renderer[2];
     bool left_indicator, right_indicator, alert;
+    bool left_blinking, right_blinking;
     BlinkingEffect blinking;
     VehicleController vehicle_controller;
 
@@ -81,7 +82,8 @@ public class IndicatorHandling : MonoBehaviour
         // blinks.
         left_indicator = !left_indicator;
         sound_manager.IndicatorStart();
-        StartCoroutine(BlinkLightLeft());
+        if (!left_indicator || !left_blinking)
+            StartCoroutine(BlinkLightLeft());
         right_indicator = false;
         alert = false;
         blinking.ButtonBlinking(left_indicator, 1);
@@ -90,7 +92,8 @@ public class IndicatorHandling : MonoBehaviour
     {
         right_indicator = !right_indicator;
         sound_manager.IndicatorStart();
-        StartCoroutine(BlinkLightRight());
+        if (!right_indicator || !right_blinking)
+            StartCoroutine(BlinkLightRight());
         left_indicator = false;
         alert = false;
         blinking.ButtonBlinking(right_indicator, 2);
@@ -114,8 +117,10 @@ public class IndicatorHandling : MonoBehaviour
             right_indicator = true;
             left_indicator = true;
             sound_manager.IndicatorStart();
-            StartCoroutine(BlinkLightLeft());
-            StartCoroutine(BlinkLightRight());
+            if (!left_blinking)
+                StartCoroutine(BlinkLightLeft());
+            if (!right_blinking)
+                StartCoroutine(BlinkLightRight());
         }
         else
         {
@@ -132,17 +137,19 @@ public class IndicatorHandling : MonoBehaviour
     }
     /// <summary>
     /// Each cycle is 0.5 s off then 0.5 s lit and reschedules itself while the flag stays set;
-    /// clearing the flag stops it after the current cycle.
+    /// clearing the flag stops it after the current cycle. One cycle a side runs at a time.
     /// </summary>
     IEnumerator BlinkLightRight()
     {
         if (right_indicator)
         {
+            right_blinking = true;
             sound_manager.IndicatorStart();
             yield return new WaitForSeconds(0.5f);
             indicator_light[1].material = light_mats[1];
             yield return new WaitForSeconds(0.5f);
             indicator_light[1].material = light_mats[0];
+            right_blinking = false;
             StartCoroutine(BlinkLightRight());
         }
         else
@@ -155,11 +162,13 @@ public class IndicatorHandling : MonoBehaviour
     {
         if (left_indicator)
         {
+            left_blinking = true;
             sound_manager.IndicatorStart();
             yield return new WaitForSeconds(0.5f);
             indicator_light[0].material = light_mats[1];
             yield return new WaitForSeconds(0.5f);
             indicator_light[0].material = light_mats[0];
+            left_blinking = false;
             StartCoroutine(BlinkLightLeft());
         }
         else

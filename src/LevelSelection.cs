@@ -156,6 +156,7 @@ public class LevelSelection : MonoBehaviour
     }
     public void DragBegin()
     {
+        StopAllCoroutines();
         select_btn.interactable = false;
     }
     public void DragEnd()

@@ -137,6 +137,10 @@ namespace UnityEngine
         {
             Host.Advance(new Host.Routine { owner = this, body = routine });
         }
+        public void StopAllCoroutines()
+        {
+            Host.routines.RemoveAll(routine => routine.owner == this);
+        }
     }
 
     public class Transform : Component
@@ -325,7 +329,7 @@ namespace UnityEngine
         internal static AsyncOperation operation;
         static bool loading;
         static double now;
-        static List<Routine> routines = new List<Routine>();
+        internal static List<Routine> routines = new List<Routine>();
 
         internal class Routine
         {

@@ -285,6 +285,7 @@ public class Tests
         Assert.True(game.music_sound_slider[0].activeSelf && game.music_sound_slider[1].activeSelf);
         game.ControlsHandling("Sound");
         Assert.False(game.music_sound_slider[1].activeSelf);
+        Clock_runs(false);
         game.ControlsHandling("Resume");
         Assert.Equal((false, false), (Dialogue(0).activeSelf, Get<SoundManager>().audio_source[1].mute));
         Clock_runs(true);
@@ -367,6 +368,7 @@ public class Tests
         Assert.Equal(("001001", "20", "0"), (Active(game.dialogues), Get<ResultShow>().fail_points.text, Get<ResultShow>().fail_cash.text));
         Clock_runs(false);
         game.ControlsHandling("Dismiss");
+        Clock_runs(false);
         game.ControlsHandling("Ok");
         Assert.Equal(("000000", 0), (Active(game.dialogues), DataStorage.Rating()));
         Clock_runs(true);
