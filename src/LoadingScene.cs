@@ -6,7 +6,6 @@ public class LoadingScene : MonoBehaviour {
 	IEnumerator Start () {
         LanletraPlugin.instance.HideBanner();
         // Loads the next scene in build order while this one shows.
-        var async = Application.LoadLevelAsync(Application.loadedLevel+ 1);
-        yield return async;
+        yield return Application.LoadLevelAsync(Application.loadedLevel+ 1);
     }
 }
