@@ -140,9 +140,7 @@ public class LevelSelection : MonoBehaviour
         }
         for(int i = 0; i< bonus_levels.Length; i++)
         {
-            int value = ((i + 1) * 3) ;
-            
-            if (value <= level_range)
+            if ((i + 1) * 3 <= level_range)
             {
                 bonus_levels[i].transform.GetChild(0).gameObject.SetActive(false);
                 bonus_levels[i].transform.GetChild(1).GetComponent<Image>().sprite = level_status[0];
@@ -206,8 +204,7 @@ public class LevelSelection : MonoBehaviour
             current_level += 3;
         }
         // Each slot is 290 units wide, with slot 0 at x 1835, so slot 2 sits at x 1255.
-        distance = 1835 - (current_level * 290);
-        panel.transform.localPosition = new Vector3(distance, -75, 0);
+        panel.transform.localPosition = new Vector3(1835 - (current_level * 290), -75, 0);
         select_btn.interactable = true;
     }
     /// <summary>
