@@ -108,8 +108,8 @@ public class GameManager : MonoBehaviour
     }
     /// <summary>
     /// Steering choice 0 enables children 1-3, choice 1 only child 4, choice 2 children 1 and 5;
-    /// every other child in 1-5 is hidden, so exactly one layout is visible. Only 0, 1 and 2 keep
-    /// pause_btns in range.
+    /// every other child in 1-5 is hidden, so exactly one layout is visible. The pause button of the
+    /// same index shows as pressed.
     /// </summary>
     void ControlSwitching(int input_choice)
     {
